@@ -1,0 +1,4 @@
+public interface IGenericEventArgs<T>
+{
+    T Value { get; }
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class imageData
+{
+    public string path;
+    public int anim;
+    public string objet;
+}
