@@ -656,7 +656,7 @@ public class elementClass : MonoBehaviour {
 		yield return null;
 	}
 
-	int indexElement(Dictionary<int,elementClass> elements){
+	public int indexElement(SortedDictionary<int,elementClass> elements){
 		int highest = 0;
 		
         foreach(KeyValuePair<int, elementClass> pair in elements)
@@ -680,7 +680,7 @@ public class elementClass : MonoBehaviour {
 		gameObject.name = "textPreview";
 		Type = "text";
 
-		data.textData = new textData ();
+		data.textData = text.Data;
 		text.wordList = new List<List<wordMesh>> ();
 		data.textData.text = txt;
 
@@ -709,8 +709,8 @@ public class elementClass : MonoBehaviour {
 
                     increm++;
 					allBounds.Add(word.bounds);
-					text.wordList[posLine].Add(word);
-					data.textData.words[posLine].Add (word.data);
+					text.wordList[text.wordList.Count - 1].Add(word);
+					data.textData.words[data.textData.words.Count - 1].Add (word.data);
 				}));
 
 			}

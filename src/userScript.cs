@@ -213,6 +213,7 @@ public class userClass : MonoBehaviour {
 		t.slideobjects = e.slideobjectsSerialized;
 
 
+		userFile.templates.RemoveAll(old => old.name == t.name);
 		userFile.templates.Add(t);
 	} 
 

@@ -51,7 +51,7 @@ public class wordMesh : MonoBehaviour {
 			GetComponent<VTextInterface>().materials[0].color = value;
 			color = value;
 			if(data==null) data = new wordData();
-			data.color = new float[]{ value[0], value[1], value[3] };
+			data.color = new float[]{ value[0], value[1], value[2] };
 		}
 	}
 

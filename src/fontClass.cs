@@ -1,0 +1,4 @@
+public class fontClass {
+
+	public float space;
+}

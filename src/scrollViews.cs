@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class scrollViews : MonoBehaviour {
+
+	//number of views the scroll view shows
+	public int Screens;
+}
