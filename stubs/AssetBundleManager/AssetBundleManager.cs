@@ -21,19 +21,15 @@ public static class AssetBundleManager
 {
     static string folder;
 
-    public static AssetBundleManifest AssetBundleManifestObject { get; private set; }
-
     public static void SetSourceAssetBundleURL(string url)
     {
         folder = (url.StartsWith("file://") ? url.Substring(7) : url).TrimEnd('/') + "/";
     }
 
-    // loads the manifest bundle, named after the platform folder
+    // the manifest bundle, named after the platform folder, must be there
     public static AssetBundleLoadOperation Initialize()
     {
-        string manifest = folder + Path.GetFileName(folder.TrimEnd('/'));
-        if (!File.Exists(manifest)) return null;
-        return new AssetBundleLoadOperation(() => AssetBundleManifestObject = new AssetBundleManifest { name = manifest });
+        return File.Exists(folder + Path.GetFileName(folder.TrimEnd('/'))) ? new AssetBundleLoadOperation(null) : null;
     }
 
     public static AssetBundleLoadOperation LoadLevelAsync(string assetBundleName, string levelName, bool isAdditive)

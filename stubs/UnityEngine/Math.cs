@@ -10,7 +10,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public float this[int i] { get { return i == 0 ? x : y; } }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
     }
 
@@ -122,7 +121,7 @@ namespace UnityEngine
 
         public Vector3 center { get { return c; } set { c = value; } }
         public Vector3 size { get { return e * 2; } set { e = value * 0.5f; } }
-        public Vector3 extents { get { return e; } set { e = value; } }
+        public Vector3 extents { get { return e; } }
         public Vector3 min { get { return c - e; } }
         public Vector3 max { get { return c + e; } }
 
@@ -141,8 +140,5 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
-        public const float Deg2Rad = (float)(Math.PI / 180);
     }
 }

@@ -65,7 +65,6 @@ namespace UnityEngine
         bool active = true;
 
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
 
@@ -228,10 +227,8 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-    }
+    // operations here end at once: a yield on one resumes the next frame
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -248,7 +245,6 @@ namespace UnityEngine
             {
                 if (waitFor is WaitForSeconds) return Time.time >= waitUntil - 0.0001f;
                 if (waitFor is Coroutine c) return c.done;
-                if (waitFor is AsyncOperation a && !a.isDone) return false;
                 return Time.frameCount > waitFrame;
             }
         }

@@ -16,10 +16,9 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Texture mainTexture;
-        public Shader shader;
 
-        public Material(Shader shader) { this.shader = shader; name = shader.name; }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
+        public Material(Shader shader) { name = shader.name; }
+        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
     }
 
     public class Renderer : Component
@@ -92,8 +91,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; protected set; }
-        public virtual int height { get; protected set; }
+        public int width { get; protected set; }
+        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
@@ -161,9 +160,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture.name }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
     }
 
     public struct WebCamDevice
