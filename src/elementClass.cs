@@ -891,6 +891,7 @@ public class elementClass : MonoBehaviour {
 
 						word.Position = new Vector3 (w.position [0],w.position [1],w.position[2]);
 						word.Order = w.order;
+						word.Animation = w.animation;
 						word.colorValue = new Color (w.color [0], w.color [1], w.color [2]);
                         word.bounds.center = new Vector3 (w.position [0], w.position [1] + word.bounds.size.y / 2, w.position[2]);
 

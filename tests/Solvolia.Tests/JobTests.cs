@@ -78,7 +78,7 @@ public class JobTests
         app.start();
         app.scenario();
         elementClass text = app.text("Hi");
-        app.run("mouse down myText1 960 540", "mouse drag myText1 1060 600");
+        app.run("mouse down myText1 960 540", "mouse drag myText1 1060 600", "set myText1 elementClass.text.Anim 4");
         app.image(app.png(64, 32, red));
         app.slideObject("Cube", close: false);
         app.run("click ColorObject1 ColorObject.openColorPicker", "click ColorBlue Colors.colorPickUp", "click mainClass UIClass.elementBuilderButtonDown");
@@ -88,7 +88,7 @@ public class JobTests
         app.restart();
         app.run("click Holiday scenarioElement.openScenario", "frames 10");
         Assert.Equal(moved, app.get<elementClass>("myText1").Position);
-        Assert.Equal("Hi", app.get<elementClass>("myText1").text.wordList[0][0].Text);
+        Assert.Equal(("Hi", 4), (app.get<elementClass>("myText1").text.wordList[0][0].Text, app.get<elementClass>("myText1").text.wordList[0][0].Animation));
         elementClass image = app.get<elementClass>("myImage2");
         Assert.Equal(new Vector3(1, 1, 0.5f), image.Scale);
         Assert.Equal(64, app.UI.pickUpMaterial(image.gameObject, "Image").mainTexture.width);
