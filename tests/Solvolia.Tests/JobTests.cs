@@ -57,6 +57,8 @@ public class JobTests
         app.run("click mainClass templateClass.refreshTemplates", "frames 15");
         Assert.Equal("templateThumb_ARROW01", list.GetChild(0).name);
         Assert.Equal(1, list.childCount);
+        app.restart(online: true);
+        Assert.Equal(1, app.get<Transform>("TemplateContent").childCount);
     }
 
     [Fact]
@@ -78,7 +80,8 @@ public class JobTests
         app.start();
         app.scenario();
         elementClass text = app.text("Hi");
-        app.run("mouse down myText1 960 540", "mouse drag myText1 1060 600", "set myText1 elementClass.text.Anim 4");
+        app.run("mouse down myText1 960 540", "mouse drag myText1 1060 600", "set myText1 elementClass.text.Anim 13");
+        app.run("click ColorButtonElement ColorObject.openColorPicker", "click ColorRed Colors.colorPickUp");
         app.image(app.png(64, 32, red));
         app.slideObject("Cube", close: false);
         app.run("click ColorObject1 ColorObject.openColorPicker", "click ColorBlue Colors.colorPickUp", "click mainClass UIClass.elementBuilderButtonDown");
@@ -88,7 +91,9 @@ public class JobTests
         app.restart();
         app.run("click Holiday scenarioElement.openScenario", "frames 10");
         Assert.Equal(moved, app.get<elementClass>("myText1").Position);
-        Assert.Equal(("Hi", 4), (app.get<elementClass>("myText1").text.wordList[0][0].Text, app.get<elementClass>("myText1").text.wordList[0][0].Animation));
+        elementClass text2 = app.get<elementClass>("myText1");
+        wordMesh word = text2.text.wordList[0][0];
+        Assert.Equal(("Hi", 13, red, true), (word.Text, word.Animation, word.colorValue, text2.text.graphic));
         elementClass image = app.get<elementClass>("myImage2");
         Assert.Equal(new Vector3(1, 1, 0.5f), image.Scale);
         Assert.Equal(64, app.UI.pickUpMaterial(image.gameObject, "Image").mainTexture.width);
