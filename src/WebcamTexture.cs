@@ -21,7 +21,7 @@ public class WebcamTexture : MonoBehaviour {
             camTexture.deviceName = devices[1].name;
             transform.localEulerAngles = new Vector3(-90, 0, 0);
         }
-        else {
+        else if(devices.Length>0) {
             camTexture.deviceName = devices[0].name;
             transform.localEulerAngles = new Vector3(90, 0, 180);
         }

@@ -205,6 +205,7 @@ public class elementClass : MonoBehaviour {
                 Graphic.mainTexture = text.graphicSource.images[graphicImg];
                 if(timerGraphic > 0.05f)
                 {
+                    timerGraphic = 0f;
                     graphicImg += 1;
                 }
             }
@@ -915,9 +916,9 @@ public class elementClass : MonoBehaviour {
 		gameObject.name = name;
 
 		transform.localEulerAngles = new Vector3 (0, 90, 90);
-		rotation = transform.localEulerAngles;
 		transform.Rotate (new Vector3 (0, 0, elmt.rotation));
 		transform.Rotate (new Vector3 (0, elmt.tilt, 0));
+		rotation = transform.localEulerAngles;
 
         GraphicAnimation(text.Anim);
         yield return null;
@@ -1036,8 +1037,9 @@ public class elementClass : MonoBehaviour {
 
 		transform.localEulerAngles = new Vector3 (0, -90, -90);
 
-        Rotation = elmt.rotation;
-        Tilt = elmt.rotation;
+        //data is elmt: it already holds the saved rotation and tilt, to which the setters add their value
+        Rotation = 0f;
+        Tilt = 0f;
         if (data.objectData.color1 != null)
         {
             colorObject1 = new Color(data.objectData.color1[0], data.objectData.color1[1], data.objectData.color1[2]);

@@ -25,6 +25,10 @@ public class imageElement
     {
         get { return anim; }
         set { this.anim = value;
+            if (Data == null)
+            {
+                this.Data = new imageData();
+            }
             Data.anim = value; }
     }
 

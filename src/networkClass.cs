@@ -22,6 +22,7 @@ public class networkClass : MonoBehaviour {
 
 		if (www.error != null) {
 			Debug.Log(www.error);
+			www.Dispose();
 			load(false);
 			yield break;
 		}

@@ -101,7 +101,7 @@ public class scenarioElement : MonoBehaviour
 
     // Properties  
 
-    public SortedDictionary<int, slideClass> Slides { get { return slides; } set { slides = value; if (value.Count > slides.Count) { scenarioFile.slides.Add(main.UI.currentSlide.data); } } }
+    public SortedDictionary<int, slideClass> Slides { get { return slides; } set { if (value.Count > slides.Count) { scenarioFile.slides.Add(main.UI.currentSlide.data); } slides = value; } }
     public SortedDictionary<int, elementClass> Elements { get { if (elements == null) { elements = new SortedDictionary<int, elementClass>(); } return elements; } set { elements = value; } }
     public int CamMode
     {
@@ -322,7 +322,7 @@ public class scenarioElement : MonoBehaviour
 
         BinaryFormatter formatter = new BinaryFormatter();
         formatter.Binder = new scenarioBinder();
-        FileStream saveFile = File.Open(main.relativePathDownload + "Save/Scenarios/" + name + ".dat", FileMode.Open);
+        using FileStream saveFile = File.Open(main.relativePathDownload + "Save/Scenarios/" + name + ".dat", FileMode.Open);
 
         scenarioFile = (scenarioData)formatter.Deserialize(saveFile);
         saveFile.Close();
@@ -343,7 +343,7 @@ public class scenarioElement : MonoBehaviour
             Directory.CreateDirectory(path);
 
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream saveFile = File.Create(main.relativePathDownload + "Save/Scenarios/" + name + ".dat");
+            using FileStream saveFile = File.Create(main.relativePathDownload + "Save/Scenarios/" + name + ".dat");
 
             formatter.Serialize(saveFile, scenarioFile);
             saveFile.Close();
@@ -366,8 +366,11 @@ public class scenarioElement : MonoBehaviour
             }
         }
 
-        thumbnail = main.UI.currentScenario.textures[main.Md5Sum("Slide1")].img;
-        Data.head.thumbnail = Slides[1].thumbnailPath;
+        if (Slides.ContainsKey(1))
+        {
+            thumbnail = textures[main.Md5Sum("Slide1")].img;
+            Data.head.thumbnail = Slides[1].thumbnailPath;
+        }
 
         done(true);
         yield return null;

@@ -107,7 +107,7 @@ public class templateClass : MonoBehaviour {
             temp.HDRI = 1;
             temp.gameObject.transform.localScale = Vector3.one;
             temp.gameObject.name = "templateThumb_" + temp.name;
-            load_texture = Resources.Load("default/" + temp.name + ".jpg", typeof(Texture2D)) as Texture2D;
+            load_texture = Resources.Load("default/" + temp.name, typeof(Texture2D)) as Texture2D;
             temp.imgDisplay.texture = load_texture;
             main.user.saveTemplate(temp);
 

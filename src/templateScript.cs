@@ -5,6 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using System.IO;
+using System.Globalization;
 
 public class templateElement : MonoBehaviour {
 
@@ -229,7 +230,7 @@ public class templateElement : MonoBehaviour {
 		
 			// Encode texture into JPG
 			var bytes = output.EncodeToJPG();
-			File.WriteAllBytes(directory + name + ".jpg", bytes);
+			if (urlT.error == null) File.WriteAllBytes(directory + name + ".jpg", bytes);
 			urlT.Dispose ();
 		}
 		else {
@@ -260,6 +261,7 @@ public class templateElement : MonoBehaviour {
 
 					if (www.isNetworkError || www.isHttpError) {
 						Debug.Log(www.error);
+						views[i+1] = view;
 					}
 					else {
 						Texture2D contentTexture = DownloadHandlerTexture.GetContent(www);
@@ -321,7 +323,7 @@ public class templateElement : MonoBehaviour {
 
 				viewClass view = main.UI.currentTemplate.buildViewGameObject();
 				view.imgDisplay = Resources.Load<Texture>("default/" + name + "-" + (i + 1));
-				transform.localScale = Vector3.one;
+				view.transform.localScale = Vector3.one;
 
 				main.UI.currentTemplate.views[i] = view;
 
@@ -329,6 +331,8 @@ public class templateElement : MonoBehaviour {
 			}
 
 			GameObject.Find ("ViewScrollview").GetComponent<scrollViews>().Screens = main.template.viewsDefault.Length;
+
+			triggerViews2 = true;
 
 		}
 
@@ -383,7 +387,7 @@ public class templateElement : MonoBehaviour {
 			string[] s = param.Split (',');
 
 
-			p = new Vector3(float.Parse(s[0]),float.Parse(s[1]),float.Parse(s[2]));
+			p = new Vector3(float.Parse(s[0], CultureInfo.InvariantCulture),float.Parse(s[1], CultureInfo.InvariantCulture),float.Parse(s[2], CultureInfo.InvariantCulture));
 
 		}
 		return(p);
@@ -410,7 +414,7 @@ public class templateElement : MonoBehaviour {
 		float h = 1;
 
 		if(param != null) {
-			h = float.Parse (param);
+			h = float.Parse (param, CultureInfo.InvariantCulture);
 
 		}
 		else h = 1.0f;
@@ -437,9 +441,9 @@ public class templateElement : MonoBehaviour {
 					slidesarray[count] = new placeHolder();
 					slidesarray[count].view = int.Parse(s[0]);
 					slidesarray[count].name = "slideobject" + s[1];
-					slidesarray[count].ratio = float.Parse(s[2]);
+					slidesarray[count].ratio = float.Parse(s[2], CultureInfo.InvariantCulture);
 
-					slideobjectsSerialized[count] = new float[3]{float.Parse(s[0]),float.Parse(s[1]),float.Parse(s[2])};
+					slideobjectsSerialized[count] = new float[3]{float.Parse(s[0], CultureInfo.InvariantCulture),float.Parse(s[1], CultureInfo.InvariantCulture),float.Parse(s[2], CultureInfo.InvariantCulture)};
 					count++;
 				}
 
@@ -537,6 +541,7 @@ public class templateElement : MonoBehaviour {
 				SceneManager.LoadScene("ARROW01", LoadSceneMode.Additive);
 				yield return new WaitForSeconds(0.5f);
 				templateLoaded = true;
+				StartCoroutine(main.UI.colorTemplate());
 			}
 		}
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Security.Cryptography;
 using UnityEngine;
 
 [System.Serializable]
@@ -79,7 +80,7 @@ public class userClass : MonoBehaviour {
 		}
 		set {
 			password = value;
-			userFile.password = value;
+			userFile.password = hashPassword(value);
 		}
 
 	}
@@ -96,6 +97,13 @@ public class userClass : MonoBehaviour {
 
 
 	//utils functions
+
+	//salted PBKDF2 hash of the password, the form it is saved in
+	static string hashPassword(string value) {
+		byte[] salt = RandomNumberGenerator.GetBytes(16);
+		byte[] hash = Rfc2898DeriveBytes.Pbkdf2(value, salt, 100000, HashAlgorithmName.SHA256, 32);
+		return System.Convert.ToBase64String(salt) + ":" + System.Convert.ToBase64String(hash);
+	}
 
 	public Dictionary<string,string> scenariosUser() {
 
@@ -140,7 +148,7 @@ public class userClass : MonoBehaviour {
 
 		BinaryFormatter bf = new BinaryFormatter();
 
-		FileStream file = File.Open(main.relativePathDownload + "Save/user.dat", FileMode.Open);
+		using FileStream file = File.Open(main.relativePathDownload + "Save/user.dat", FileMode.Open);
 
 		userFile = (userData)bf.Deserialize(file);
 

@@ -1,5 +1,6 @@
 // One test a job of the app (shared/JOBS.md), run through the host's scene and commands.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,16 +20,37 @@ public class JobTests
         Assert.Equal(300, app.main.template.templateList["ARROW01"].imgDisplay.texture.width);
         Assert.Equal(7, app.get<Transform>("ViewsContent").childCount);
         Assert.NotNull(GameObject.Find("View7"));
+        Assert.True(app.UI.currentTemplate.readyForScenario);
+        app.run("set mainClass userClass.Password secret");
+        app.main.user.saveUser();
+        Assert.DoesNotContain("secret", File.ReadAllText(app.data + "Save/user.dat"));
     }
 
     [Fact]
     public void firstStartOnlineSavesTheThumbnailsAndViews()
     {
-        app.start(online: true);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { app.start(online: true); } finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(1.5f, app.main.template.templateList["CITY01"].HDRI);
         Assert.True(File.Exists(app.data + "Save/Thumbnails/CITY01.jpg"));
         for (int i = 1; i <= 7; i++) Assert.True(File.Exists(app.data + "Save/Thumbnails/ARROW01/ARROW01-" + i + ".png"));
         Assert.True(app.UI.currentTemplate.templateLoaded);
         Assert.True(app.UI.currentTemplate.readyForScenario);
+
+        // a view that fails to download: the template is ready all the same, and the view is not saved
+        string root = Path.Combine(Application.dataPath, "../stubs/content"), content = Directory.CreateTempSubdirectory().FullName;
+        foreach (string f in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(content + f.Substring(root.Length)));
+            File.Copy(f, content + f.Substring(root.Length));
+        }
+        File.Delete(content + "/media.example/templates/ARROW01/ARROW01-3.png");
+        app.start(online: true, frames: 0);
+        Environment.SetEnvironmentVariable("CONTENT_ROOT", content);
+        app.run("frames 30");
+        Assert.True(app.UI.currentTemplate.readyForScenario);
+        Assert.False(File.Exists(app.data + "Save/Thumbnails/ARROW01/ARROW01-3.png"));
     }
 
     [Fact]
@@ -43,6 +65,8 @@ public class JobTests
         scenarioElement s = app.get<scenarioElement>("Holiday");
         Assert.Equal("Holiday", s.GetComponentInChildren<Text>().text);
         Assert.Equal(Screen.width / 4, s.GetComponentInChildren<RawImage>().texture.width);
+        app.run("click Holiday scenarioElement.SaveButton", "click Holiday scenarioElement.SaveButton", "frames 30");
+        Assert.Equal(Vector3.one, s.transform.Find("checkSave").localScale);
     }
 
     [Fact]
@@ -85,6 +109,7 @@ public class JobTests
         app.image(app.png(64, 32, red));
         app.slideObject("Cube", close: false);
         app.run("click ColorObject1 ColorObject.openColorPicker", "click ColorBlue Colors.colorPickUp", "click mainClass UIClass.elementBuilderButtonDown");
+        app.run("set myText1 elementClass.Rotation 30", "set myObj3 elementClass.Rotation 30", "set myObj3 elementClass.Tilt 20");
         app.run("click Holiday scenarioElement.SaveButton", "click Holiday scenarioElement.SaveButton", "frames 5");
         Vector3 moved = text.Position;
 
@@ -98,6 +123,9 @@ public class JobTests
         Assert.Equal(new Vector3(1, 1, 0.5f), image.Scale);
         Assert.Equal(64, app.UI.pickUpMaterial(image.gameObject, "Image").mainTexture.width);
         Assert.Equal(blue, app.UI.pickUpMaterial(GameObject.Find("Cube(Clone)"), "COLOR1").color);
+        Assert.Equal(text2.rotation, text2.transform.localEulerAngles);
+        elementData cube = app.get<elementClass>("Cube(Clone)").data;
+        Assert.Equal((30f, 20f), (cube.rotation, cube.tilt));
         Assert.NotNull(GameObject.Find("ToolsBar"));
         Assert.Equal(new Vector3(50, 0, 0), app.get<Transform>("Main Camera").position);
     }
@@ -298,9 +326,9 @@ public class JobTests
         Assert.Equal(image.Position + new Vector3(-120, 0, 0), image.transform.localPosition);
         Assert.False(image.GetComponentInChildren<MeshRenderer>().enabled);
 
-        Texture[] frames = new Texture[8];
+        Texture[] frames = new Texture[12];
         for (int i = 0; i < frames.Length; i++) { app.run("frames 1"); frames[i] = text.Graphic.mainTexture; }
-        Assert.Equal(text.text.graphicSource.images, frames.Distinct());
+        Assert.Equal(text.text.graphicSource.images.SelectMany(picture => new Texture[] { picture, picture, picture }), frames);
         app.run("frames 100");
         Assert.Equal(word.Position, word.transform.localPosition);
         Assert.Equal(image.Position, image.transform.localPosition);
@@ -402,5 +430,7 @@ public class JobTests
         Assert.False(Directory.Exists(app.data + "Save/CITY01"));
         Assert.True(view == null);
         Assert.NotNull(GameObject.Find("View1"));
+        Assert.True(app.UI.currentTemplate.readyForScenario);
+        Assert.NotNull(GameObject.Find("myText" + text.ID));
     }
 }
