@@ -26,7 +26,7 @@ public class WebcamTexture : MonoBehaviour {
             transform.localEulerAngles = new Vector3(90, 0, 180);
         }
 
-        transform.localScale = new Vector3(3.5f, 1, 3.5f / ((float)Screen.width / (float)Screen.height));
+        transform.localScale = new Vector3(3.5f, 1, 3.5f / ((float)Screen.width / Screen.height));
 
         GetComponent<Renderer>().material.mainTexture = camTexture;
 

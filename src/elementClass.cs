@@ -162,17 +162,17 @@ public class elementClass : MonoBehaviour {
             if(Type == "image")
             {
                 main.UI.revealElement(this, true);
-                LeanTween.moveLocal(gameObject, Position, 1f).setDelay((float)Order/20f).setEase(findEase(img.Animation));
-                LeanTween.scale(gameObject, Scale, 1f).setDelay((float)Order / 20f).setEase(findEase(img.Animation));
-                LeanTween.rotateLocal(gameObject, rotation, 1f).setDelay((float)Order / 20f).setEase(findEase(img.Animation));
+                LeanTween.moveLocal(gameObject, Position, 1f).setDelay(Order / 20f).setEase(findEase(img.Animation));
+                LeanTween.scale(gameObject, Scale, 1f).setDelay(Order / 20f).setEase(findEase(img.Animation));
+                LeanTween.rotateLocal(gameObject, rotation, 1f).setDelay(Order / 20f).setEase(findEase(img.Animation));
 
             }
             if (Type == "slideobject")
             {
                 main.UI.revealElement(this, true);
-                LeanTween.moveLocal(gameObject, Position, 0.8f).setDelay((float)Order / 10f).setEase(findEase(slideobjet.Animation));
-                LeanTween.scale(gameObject, Scale, 0.8f).setDelay((float)Order / 10f).setEase(findEase(slideobjet.Animation));
-                LeanTween.rotateLocal(gameObject, rotation, 0.8f).setDelay((float)Order / 10f).setEase(findEase(slideobjet.Animation));
+                LeanTween.moveLocal(gameObject, Position, 0.8f).setDelay(Order / 10f).setEase(findEase(slideobjet.Animation));
+                LeanTween.scale(gameObject, Scale, 0.8f).setDelay(Order / 10f).setEase(findEase(slideobjet.Animation));
+                LeanTween.rotateLocal(gameObject, rotation, 0.8f).setDelay(Order / 10f).setEase(findEase(slideobjet.Animation));
             }
             anim = false;
         }
@@ -347,11 +347,11 @@ public class elementClass : MonoBehaviour {
             {
                 wordMesh word = text.wordList[i][j];
                 
-                LeanTween.moveLocal(word.gameObject, word.Position, findTiming(word.Animation)).setEase(findEase(word.Animation)).setDelay((float)word.Order / 10f);
+                LeanTween.moveLocal(word.gameObject, word.Position, findTiming(word.Animation)).setEase(findEase(word.Animation)).setDelay(word.Order / 10f);
                 if(word.Animation == 13 || word.Animation == 14)
                 {
 
-                    LeanTween.scale(word.gameObject, new Vector3(1, 1, 1), 1f).setEaseOutElastic().setDelay((float)word.Order / 20f);
+                    LeanTween.scale(word.gameObject, new Vector3(1, 1, 1), 1f).setEaseOutElastic().setDelay(word.Order / 20f);
                 }
             }
         }
@@ -739,7 +739,7 @@ public class elementClass : MonoBehaviour {
 
 
 
-		wordMesh wordM = wordObject.AddComponent<wordMesh> () as wordMesh;
+		wordMesh wordM = wordObject.AddComponent<wordMesh> ();
 		wordObject.AddComponent<VTextInterface> ();
 		VTextInterface charMsg = wordObject.GetComponent<VTextInterface>();
 		charMsg.RenderText = text;
@@ -939,7 +939,7 @@ public class elementClass : MonoBehaviour {
 
 
         GameObject model = GameObject.Find(img.Object + " Thumbnail").GetComponent<ImageObjectButton>().prefab;
-        GameObject gO = Instantiate(model) as GameObject;
+        GameObject gO = Instantiate(model);
 
 
 
@@ -1229,7 +1229,7 @@ public class elementClass : MonoBehaviour {
                     i++;
 
 				} else {
-                        GameObject gOC = Instantiate(GameObject.Find("ColorObject1")) as GameObject;
+                        GameObject gOC = Instantiate(GameObject.Find("ColorObject1"));
 
                         gOC.name = "ColorObject" + i.ToString();
                         gOC.GetComponent<ColorObject>().nameColor = gOC.name;

@@ -23,7 +23,7 @@ public class scenarioClass : MonoBehaviour {
 	}
 
 	scenarioElement buildScenarioGameObject() {
-		GameObject o = Instantiate(main.user.scenarioPrefab) as GameObject;
+		GameObject o = Instantiate(main.user.scenarioPrefab);
 		o.transform.SetParent(parentScenario.transform, false);
 		return o.GetComponent<scenarioElement>();
 	}

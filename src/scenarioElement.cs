@@ -157,14 +157,14 @@ public class scenarioElement : MonoBehaviour
         if (deleteButAnim)
         {
             LeanTween.move(delete.GetComponent<RectTransform>(), new Vector3(110, 55, 0), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
-            LeanTween.scale(delete.GetComponent<RectTransform>(), (Vector2)new Vector2(1, 1), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.scale(delete.GetComponent<RectTransform>(), new Vector2(1, 1), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
             deleteButAnim = false;
         }
 
         if (saveButAnim)
         {
             LeanTween.move(save.GetComponent<RectTransform>(), new Vector3(50.5f, 55, 0), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
-            LeanTween.scale(save.GetComponent<RectTransform>(), (Vector2)new Vector2(1, 1), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.scale(save.GetComponent<RectTransform>(), new Vector2(1, 1), .3f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
             saveButAnim = false;
         }
     }
@@ -173,7 +173,7 @@ public class scenarioElement : MonoBehaviour
 
         if (needSave)
         {
-            LeanTween.move(GameObject.Find("AnimationDetails2UI").GetComponent<RectTransform>(), (Vector2)new Vector2(0, -36), .2f).setEaseOutCubic();
+            LeanTween.move(GameObject.Find("AnimationDetails2UI").GetComponent<RectTransform>(), new Vector2(0, -36), .2f).setEaseOutCubic();
         }
         else
         {
@@ -274,13 +274,13 @@ public class scenarioElement : MonoBehaviour
     }
     public void createButtonPlus()
     {
-        GameObject o = Instantiate(PlusSlidePrefab) as GameObject;
+        GameObject o = Instantiate(PlusSlidePrefab);
         timeline = GameObject.Find("TimelineContent");
         o.name = "PlusButton";
     }
     public elementClass buildTextGameObject(slideClass s)
     {
-        GameObject o = Instantiate(textPrefab) as GameObject;
+        GameObject o = Instantiate(textPrefab);
 
         o.transform.SetParent(s.Loc, false);
 
@@ -289,7 +289,7 @@ public class scenarioElement : MonoBehaviour
     }
     public elementClass buildImageGameObject(slideClass s)
     {
-        GameObject o = Instantiate(imagePrefab) as GameObject;
+        GameObject o = Instantiate(imagePrefab);
 
         o.transform.SetParent(s.Loc, false);
 
@@ -300,7 +300,7 @@ public class scenarioElement : MonoBehaviour
     {
         GameObject onlyPrefab = GameObject.Find(name + " Thumbnail").GetComponent<slideObjectButton>().prefab;
 
-        GameObject o = Instantiate(onlyPrefab) as GameObject;
+        GameObject o = Instantiate(onlyPrefab);
 
         elementClass soobject = o.GetComponent<elementClass>();
         soobject.bounds = o.GetComponentInChildren<MeshRenderer>().bounds;
@@ -313,7 +313,7 @@ public class scenarioElement : MonoBehaviour
     public slideClass buildSlideGameObject()
     {
         timeline = GameObject.Find("TimelineContent");
-        GameObject o = Instantiate(slidePrefab) as GameObject;
+        GameObject o = Instantiate(slidePrefab);
         return o.GetComponent<slideClass>();
     }
 
@@ -395,7 +395,7 @@ public class scenarioElement : MonoBehaviour
         if (!deleteButAnim)
         {
             LeanTween.move(delete.GetComponent<RectTransform>(), new Vector3(0f, 20, 0), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
-            LeanTween.scale(delete.GetComponent<RectTransform>(), (Vector2)new Vector2(2, 2), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.scale(delete.GetComponent<RectTransform>(), new Vector2(2, 2), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
             deleteButAnim = true;
 
         }
@@ -410,7 +410,7 @@ public class scenarioElement : MonoBehaviour
         if (!saveButAnim)
         {
             LeanTween.move(save.GetComponent<RectTransform>(), new Vector3(0f, 20, 0), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
-            LeanTween.scale(save.GetComponent<RectTransform>(), (Vector2)new Vector2(2, 2), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
+            LeanTween.scale(save.GetComponent<RectTransform>(), new Vector2(2, 2), .5f).setDelay(0).setEase(LeanTweenType.easeOutQuad);
             saveButAnim = true;
 
         }

@@ -28,7 +28,7 @@ public class slideObjectButton : MonoBehaviour {
 
 
         //this is the prefab object
-        GameObject s_elem = Instantiate(prefab) as GameObject;
+        GameObject s_elem = Instantiate(prefab);
 
         //creating a new elementClass and giving it the parent gameobject
         main.UI.currentElement = s_elem.GetComponent<elementClass>();          

@@ -159,7 +159,7 @@ public class templateClass : MonoBehaviour {
 
     ///Turns the create gameObject into our data structure and returns it
     public templateElement buildTemplateGameObject() {
-        GameObject obj = Instantiate(templateThumbnailPrefab) as GameObject;
+        GameObject obj = Instantiate(templateThumbnailPrefab);
         obj.transform.SetParent(parentTemplate.transform, false);
         return obj.GetComponent<templateElement>();
     }    
