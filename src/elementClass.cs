@@ -181,15 +181,15 @@ public class elementClass : MonoBehaviour {
         {
             if (Type == "text")
             {
-                transform.localPosition = new Vector3(0f + 0f, 0f, Mathf.Cos(Time.time) / 4f + 2);
+                transform.localPosition = new Vector3(0f, 0f, Mathf.Cos(Time.time) / 4f + 2);
             }
             if (Type == "image")
             {
-                transform.localPosition = new Vector3(0f + 0f, 0f, Mathf.Cos(Time.time) / 4f + 1f);
+                transform.localPosition = new Vector3(0f, 0f, Mathf.Cos(Time.time) / 4f + 1f);
             }
             if (Type == "slideobject")
             {
-                transform.localPosition = new Vector3(0f + 0f, 0f, Mathf.Cos(Time.time) / 4f + 1f);
+                transform.localPosition = new Vector3(0f, 0f, Mathf.Cos(Time.time) / 4f + 1f);
             }
         }
 
@@ -245,7 +245,7 @@ public class elementClass : MonoBehaviour {
         }
         if (anim == 4 || anim == 10)
         {
-            rS = new Vector3(0f, 250f, 00f);
+            rS = new Vector3(0f, 250f, 0f);
         }
         if (anim == 5 || anim == 11)
         {
@@ -263,15 +263,15 @@ public class elementClass : MonoBehaviour {
         Vector3 rS = new Vector3(0, 0, 0);
         if (anim == 1 || anim == 6)
         {
-            rS = new Vector3(-120f, 0, 00f);
+            rS = new Vector3(-120f, 0, 0f);
         }
         if (anim == 2 || anim == 7)
         {
-            rS = new Vector3(0f, -120f, 00f);
+            rS = new Vector3(0f, -120f, 0f);
         }
         if (anim == 3 || anim == 8)
         {
-            rS = new Vector3(0f, 120f, 00f);
+            rS = new Vector3(0f, 120f, 0f);
         }
         if (anim == 4 || anim == 9)
         {
@@ -841,7 +841,7 @@ public class elementClass : MonoBehaviour {
 			for (int j = 0; j < text.wordList [i].Count; j++) {
 				
 				wordMesh word = text.wordList [i] [j];
-				b.Encapsulate (word.GetComponent<wordMesh> ().bounds);
+				b.Encapsulate (word.bounds);
 			}
 		}
         bounds = b;
@@ -989,7 +989,7 @@ public class elementClass : MonoBehaviour {
         }
         else
         {
-            Scale = new Vector3(1, 1*ratio, 1);
+            Scale = new Vector3(1, ratio, 1);
         }
     }
 
@@ -1198,8 +1198,7 @@ public class elementClass : MonoBehaviour {
 
 	string nameTexture()
 	{
-		string name= main.Md5Sum(this.name + DateTime.Now.ToString()+this.ID.ToString());
-		return name;
+		return main.Md5Sum(this.name + DateTime.Now.ToString()+this.ID.ToString());
 	}
 
 

@@ -284,8 +284,7 @@ public class scenarioElement : MonoBehaviour
 
         o.transform.SetParent(s.Loc, false);
 
-        elementClass textclass = o.GetComponent<elementClass>();
-        return textclass;
+        return o.GetComponent<elementClass>();
     }
     public elementClass buildImageGameObject(slideClass s)
     {
@@ -293,8 +292,7 @@ public class scenarioElement : MonoBehaviour
 
         o.transform.SetParent(s.Loc, false);
 
-        elementClass imageclass = o.GetComponent<elementClass>();
-        return imageclass;
+        return o.GetComponent<elementClass>();
     }
     public elementClass buildSlideObjectGameObject(slideClass s, string name)
     {

@@ -133,7 +133,7 @@ public class templateElement : MonoBehaviour {
 
 			}
 
-			GameObject go = GameObject.Find("wheel").GetComponent<RectTransform>().gameObject;
+			GameObject go = GameObject.Find("wheel");
 			go.transform.localEulerAngles = new Vector3 (0, 0, Time.time * 40f);
 
 		}

@@ -203,8 +203,7 @@ public class userClass : MonoBehaviour {
 
 	public int userTemplatesCount() {
 
-		int num = userFile.templates.Count;
-		return(num);
+		return userFile.templates.Count;
 	}
 
 	public void saveTemplate(templateElement e) {
