@@ -50,8 +50,8 @@ public class selectionElement : MonoBehaviour {
                 transform.position = main.UI.currentElement.transform.position;
                 transform.rotation = r.rotation * Quaternion.Euler(0, -90, 0) * Quaternion.Euler(0, 0, main.UI.currentElement.rotation.x);
                 s = main.UI.currentElement.bounds.size;
-                Vector3 yescale = main.UI.currentElement.Scale;
-                transform.localScale = new Vector3(s.y * yescale.z, s.z * yescale.y, s.x * yescale.x);
+                Vector3 elementScale = main.UI.currentElement.Scale;
+                transform.localScale = new Vector3(s.y * elementScale.z, s.z * elementScale.y, s.x * elementScale.x);
             }
             if (main.UI.currentElement.Type == "slideobject")
             {
@@ -61,8 +61,8 @@ public class selectionElement : MonoBehaviour {
                 transform.position = main.UI.currentElement.transform.position;
                 transform.rotation = r.rotation * Quaternion.Euler(0, -90, 0);
                 s = main.UI.currentElement.bounds.size;
-                Vector3 yescale = main.UI.currentElement.Scale;
-                transform.localScale = new Vector3(s.y * yescale.y, s.x * yescale.x, s.z * yescale.z);
+                Vector3 elementScale = main.UI.currentElement.Scale;
+                transform.localScale = new Vector3(s.y * elementScale.y, s.x * elementScale.x, s.z * elementScale.z);
             }
         }
 

@@ -38,7 +38,7 @@ public class templateElement : MonoBehaviour {
 	public RawImage imgDisplay;
 
 	public bool templateTrigger;
-	bool triggerViews2;
+	bool triggerViews;
 	public bool triggerDownload;
 
 	public GameObject viewPrefab;
@@ -89,7 +89,7 @@ public class templateElement : MonoBehaviour {
 
 		}
 
-		if(triggerViews2) { 
+		if(triggerViews) { 
 
 			if(views.Count > 0) {
 
@@ -97,7 +97,7 @@ public class templateElement : MonoBehaviour {
 
 					Debug.Log ("ViewOk");
 					viewsReady = true;
-					triggerViews2 = false;
+					triggerViews = false;
 
 				}
 
@@ -301,7 +301,7 @@ public class templateElement : MonoBehaviour {
 
 		GameObject.Find ("ViewScrollview").GetComponent<scrollViews>().Screens = main.UI.currentTemplate.numViews;
 
-		triggerViews2 = true;
+		triggerViews = true;
 
 	} 
 
@@ -315,7 +315,7 @@ public class templateElement : MonoBehaviour {
 
 			yield return StartCoroutine(findViews());
 
-			triggerViews2 = true;
+			triggerViews = true;
 
 		}
 		else {
@@ -332,7 +332,7 @@ public class templateElement : MonoBehaviour {
 
 			GameObject.Find ("ViewScrollview").GetComponent<scrollViews>().Screens = main.template.viewsDefault.Length;
 
-			triggerViews2 = true;
+			triggerViews = true;
 
 		}
 

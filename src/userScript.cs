@@ -225,7 +225,7 @@ public class userClass : MonoBehaviour {
 	} 
 
 
-	public IEnumerator templatesUser(System.Action<bool> load2) {
+	public IEnumerator templatesUser(System.Action<bool> load) {
 
 		for(int i=0;i<userFile.templates.Count;i++) {
 
@@ -262,7 +262,7 @@ public class userClass : MonoBehaviour {
 
 		}
 
-		load2 (true);
+		load (true);
 		yield return null;
 
 
@@ -281,8 +281,8 @@ public class userClass : MonoBehaviour {
 	public void removeScenarioToUser(string name) {
 		File.Delete (main.relativePathDownload + "Save/Scenarios/" + name + ".dat");
 
-		string viewsd = main.relativePathDownload + "Save/Scenarios/" + name + "/";
-		if(Directory.Exists(viewsd)) Directory.Delete(viewsd,true);
+		string folder = main.relativePathDownload + "Save/Scenarios/" + name + "/";
+		if(Directory.Exists(folder)) Directory.Delete(folder,true);
 
 		scenarios.Remove (name);
 
