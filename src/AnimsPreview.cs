@@ -35,7 +35,7 @@ public class AnimsPreview : MonoBehaviour
         }
         if (num > images.Length - 1)
         {
-            num = 15;
+            num = images.Length - 1;
         }
         if (timer2 > 2)
         {

@@ -34,10 +34,6 @@ public class Colors : MonoBehaviour
         {
             main.UI.currentElement.colorObject2 = thisColor;
         }
-        if (main.UI.colorMode == "ColorObject2")
-        {
-            main.UI.currentElement.colorObject2 = thisColor;
-        }
 
         if (main.UI.colorMode == "ColorTemplate1")
         {

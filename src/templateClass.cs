@@ -100,7 +100,7 @@ public class templateClass : MonoBehaviour {
             temp.name = "ARROW01";
             temp.displayname = "ARROW01";
             temp.cat = "1";
-            temp.numViews = 7;
+            temp.numViews = viewsDefault.Length;
             temp.rebuild = 1;
             temp.startPoint = new Vector3(50, 0, 0);
             temp.camMode = 1;
