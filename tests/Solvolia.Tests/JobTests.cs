@@ -1,4 +1,4 @@
-// One test a job of the app (shared/JOBS.md), run through the host's scene and commands.
+// One test for each thing the user does in the app, run through the host's scene and commands.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: what a scenario file may hold, text alignment, colour modes, reading a template
+// The rules the app rests on: what a scenario file may hold, text alignment, colour modes, reading a template
 // entry, the View setter, and the start offset each animation gives.
 using System;
 using System.IO;
